@@ -397,7 +397,7 @@ namespace PokerSpotFree
 
         private void btn_help_Click(object sender, RoutedEventArgs e)
         {
-            var help = new HelpWindow
+            var help = new App.MessageWindow
             {
                 Owner = this
             };
@@ -531,13 +531,13 @@ namespace PokerSpotFree
         }
         private void Btn_LoadConfig(object sender, RoutedEventArgs e)
         {
-            var winAuth = new LoadConfigWindow();
+            var winAuth = new App.FileSelectWindow();
             winAuth.Owner = this;
 
             // A true result with a null path loads nothing.
-            if (winAuth.ShowDialog() == true && winAuth.SelectedConfigPath != null)
+            if (winAuth.ShowDialog() == true && winAuth.GetSelectedFilePath() != null)
             {
-                LoadConfigFromFile(winAuth.SelectedConfigPath);
+                LoadConfigFromFile(winAuth.GetSelectedFilePath());
             }
         }
 
@@ -562,7 +562,7 @@ namespace PokerSpotFree
             }
 
             // on ouvre la fenêtre d'auth, en la préremplissant
-            var winAuth = new AuthWindow(_currentUserEmail, _stayConnected);
+            var winAuth = new App.LoginWindow(_currentUserEmail, _stayConnected);
             winAuth.Owner = this;
 
             bool? dialogResult = winAuth.ShowDialog();
@@ -571,8 +571,8 @@ namespace PokerSpotFree
             {
                 // Blank fields are rejected after the dialog closes and the state stays logged
                 // out; this method checks the credentials against nothing else.
-                if (string.IsNullOrWhiteSpace(winAuth.Email) ||
-                    string.IsNullOrWhiteSpace(winAuth.Password))
+                if (string.IsNullOrWhiteSpace(winAuth.GetUserName()) ||
+                    string.IsNullOrWhiteSpace(winAuth.GetPassword()))
                 {
                     System.Windows.MessageBox.Show(
                         "Email et mot de passe requis.",
@@ -586,8 +586,8 @@ namespace PokerSpotFree
                 // Signing in here only records the e-mail and the choice; the password is not
                 // kept.
                 _isLoggedIn = true;
-                _currentUserEmail = winAuth.Email;
-                _stayConnected = winAuth.StayConnected;
+                _currentUserEmail = winAuth.GetUserName();
+                _stayConnected = winAuth.GetRememberMe();
 
                 btn_auth.Content = "Logout";
 

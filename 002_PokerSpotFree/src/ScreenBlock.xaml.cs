@@ -43,7 +43,7 @@ namespace PokerSpotFree
 
         public int GetTableCount()
         {
-            return updown.Value;
+            return updown.ReadValue();
         }
 
         public void SetTableCount(int value)
@@ -53,7 +53,7 @@ namespace PokerSpotFree
             if (value % 2 != 0) value -= 1;
 
             _tableCount = value;
-            updown.Value = value;
+            updown.WriteValue(value);
         }
 
         public void SetAvailable(bool available)

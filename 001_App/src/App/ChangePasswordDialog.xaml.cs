@@ -43,7 +43,7 @@ namespace App
          try
          {
             var response = await _http.PostAsJsonAsync("auth/change-password",
-                new { username = oldPass, currentPassword = newPass, newPassword = confirm });
+                new { username = _username, currentPassword = oldPass, newPassword = newPass });
 
             if (response.IsSuccessStatusCode)
             {

@@ -56,8 +56,7 @@ namespace App
 
         private void GetStarted_Click(object? sender, RoutedEventArgs e)
         {
-            // Passes the stored field that OK_Click sets, not the text currently in the box.
-            var win = new SearchWindow(GetUserName()) { Owner = this };
+            var win = new SearchWindow(userNameBox.Text.Trim()) { Owner = this };
             win.ShowDialog();
         }
     }

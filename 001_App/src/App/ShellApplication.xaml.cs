@@ -1,6 +1,6 @@
 /*
- * Runs startup: shows a topmost splash window centred on the first monitor that MonitorLayout
- * reports, waits about 1.2 seconds, closes it, then creates MainWindow2 and shows it as the
+ * Runs startup: shows a topmost splash window centred on the first monitor that ScreenHelper
+ * reports, waits about 1.2 seconds, closes it, then creates MainWindow and shows it as the
  * application's main window. Shutdown stays explicit until the main window exists, so closing the
  * splash cannot end the application.
  */
@@ -20,7 +20,7 @@ namespace App
             var logo = new SplashWindow();
 
             // 2. Position logo on first screen
-            var screens = MonitorLayout.GetMonitors();
+            var screens = PokerSpotFree.ScreenHelper.GetScreens();
             if (screens.Count == 0)
             {
                 logo.WindowStartupLocation = WindowStartupLocation.CenterScreen;
@@ -29,8 +29,8 @@ namespace App
             {
                 var first = screens[0];
                 logo.WindowStartupLocation = WindowStartupLocation.Manual;
-                logo.Left = first.Left + (first.Right - logo.Width) / 2.0;
-                logo.Top = first.Top + (first.Bottom - logo.Height) / 2.0;
+                logo.Left = first.Left + (first.Width - logo.Width) / 2.0;
+                logo.Top = first.Top + (first.Height - logo.Height) / 2.0;
             }
 
             // 3. Show logo
@@ -49,7 +49,7 @@ namespace App
             // ---- MAIN WINDOW STARTUP ----
             try
             {
-                var main = new MainWindow2();
+                var main = new PokerSpotFree.MainWindow();
                 MainWindow = main;
                 ShutdownMode = ShutdownMode.OnMainWindowClose;
                 main.Show();

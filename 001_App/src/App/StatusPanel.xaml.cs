@@ -1,6 +1,6 @@
 /*
  * Shows a status row for one numbered item: a label, two overlaid icons and a CounterControl. When
- * the user changes the counter, the panel calls ResetDebounceTimer on MainWindow2. SetCounterValue
+ * the user changes the counter, the panel calls TriggerAutoApply on MainWindow. SetCounterValue
  * writes values with UpdatingFromLoad raised, so loaded values do not trigger that call.
  * SetEnabledState and SetPendingState change the icon opacity, the label text and colour, and show
  * or hide the counter.
@@ -74,8 +74,8 @@ namespace App
                 return;
 
             // Restart the main window's debounce
-            if (Application.Current.MainWindow is MainWindow2 win)
-                win.ResetDebounceTimer();
+            if (Application.Current.MainWindow is PokerSpotFree.MainWindow win)
+                win.TriggerAutoApply();
         }
 
         //
