@@ -110,7 +110,7 @@ namespace PokerSpotFree
                     if (!sections.ContainsKey(current))
                         sections[current] = new Dictionary<string, string>();
                 }
-                else if (line.Contains("="))
+                else if (line.Contains("=") && current != "")
                 {
                     // Only the text before the first '=' and between the first and second '=' is
                     // used, so "Margin=10" gives key "Margin" and value "10"; keys and values are
@@ -122,8 +122,9 @@ namespace PokerSpotFree
 
             // Setting the slider raises Margin_Cursor_ValueChanged; during construction the timer
             // does not exist yet, so no auto-apply is queued.
-            if (sections.ContainsKey("General") && sections["General"].ContainsKey("Margin"))
-                Margin_Cursor.Value = int.Parse(sections["General"]["Margin"]);
+            if (sections.ContainsKey("General") && sections["General"].ContainsKey("Margin")
+                && int.TryParse(sections["General"]["Margin"], out int margin))
+                Margin_Cursor.Value = margin;
 
             // Sections are matched by position among ScreenBlock children: the first block reads
             // Screen1, and sections beyond the number of blocks are ignored; a missing section
@@ -134,15 +135,15 @@ namespace PokerSpotFree
                 if (child is ScreenBlock s)
                 {
                     string sec = $"Screen{index}";
-                    if (sections.ContainsKey(sec) && sections[sec].ContainsKey("Tables"))
-                        s.SetTableCount(int.Parse(sections[sec]["Tables"]));
+                    if (sections.ContainsKey(sec) && sections[sec].ContainsKey("Tables")
+                        && int.TryParse(sections[sec]["Tables"], out int tables))
+                        s.SetTableCount(tables);
                     index++;
                 }
             }
         }
         /// <summary>
-        /// Reads a chosen layout the way LoadDefaultConfig does, but trims keys and values, ignores
-        /// key=value lines before the first header and skips values that are not integers.
+        /// Reads a chosen layout the way LoadDefaultConfig does, but trims keys and values.
         /// </summary>
         private void LoadConfigFromFile(string path)
         {
@@ -429,7 +430,7 @@ namespace PokerSpotFree
                     string userName = win.FileName;   // ex: "exempleName.ini"
                     // Guarantees the .ini suffix whatever the dialog returns, so "deep" becomes
                     // "deep.ini".
-                    string finalName = userName.EndsWith(".ini") ? userName : userName + ".ini";
+                    string finalName = userName.EndsWith(".ini", StringComparison.OrdinalIgnoreCase) ? userName : userName + ".ini";
 
                     string path = System.IO.Path.Combine(configsFolder, finalName);
 

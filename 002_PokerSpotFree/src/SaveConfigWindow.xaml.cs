@@ -42,7 +42,7 @@ namespace PokerSpotFree
             }
 
             // "deep" becomes "deep.ini", while a name already ending in .ini is kept.
-            if (!name.EndsWith(".ini"))
+            if (!name.EndsWith(".ini", StringComparison.OrdinalIgnoreCase))
                 name += ".ini";
 
             // On renvoie juste le NOM (avec .ini), pas le chemin complet

@@ -64,6 +64,7 @@ namespace PokerSpotFree
                 imgHabillage.Opacity = 0.0;
                 lblTitle.Content = $"Screen {_screenIndex}";
                 lblTitle.Foreground = Brushes.Black;
+                lblTitle.ClearValue(FontSizeProperty);
                 updown.IsEnabled = true;
                 updown.Opacity = 1.0;
             }

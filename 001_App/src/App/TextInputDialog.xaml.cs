@@ -38,7 +38,7 @@ namespace App
          }
 
          // 3. Προσθήκη της κατάληξης αν λείπει
-         if (!name.EndsWith(ResourceStrings.eg(408878469)))
+         if (!name.EndsWith(ResourceStrings.eg(408878469), StringComparison.OrdinalIgnoreCase))
          {
             name += ResourceStrings.eg(408878469);
          }
