@@ -7,11 +7,11 @@ namespace App
 {
     public sealed partial class NumberWindow : Window
     {
-        public NumberWindow(int i)
+        public NumberWindow(int number)
         {
             InitializeComponent();
 
-            numberText.Text = i.ToString();
+            numberText.Text = number.ToString();
         }
     }
 }

@@ -22,9 +22,9 @@ namespace App
 
       private async void BtnConfirm_Click(object sender, RoutedEventArgs e)
       {
-         string oldPass = (NameBox.Text ?? string.Empty).Trim();
-         string newPass = (EmailBox.Text ?? string.Empty).Trim();
-         string confirm = (DetailBox.Text ?? string.Empty).Trim();
+         string oldPass = (CurrentPasswordBox.Text ?? string.Empty).Trim();
+         string newPass = (NewPasswordBox.Text ?? string.Empty).Trim();
+         string confirm = (ConfirmPasswordBox.Text ?? string.Empty).Trim();
 
          if (string.IsNullOrWhiteSpace(oldPass))
          {

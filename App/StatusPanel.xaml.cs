@@ -20,14 +20,14 @@ namespace App
         /// </summary>
         private bool UpdatingFromLoad;
 
-        public StatusPanel(int m)
+        public StatusPanel(int index)
         {
             InitializeComponent();
 
-            _idx = m;
+            _idx = index;
 
             // set initial button text
-            statusLabel.Content = $"{ResourceStrings.eg(408876260)}{m}";
+            statusLabel.Content = $"{ResourceStrings.eg(408876260)}{index}";
 
             // Subscribed after InitializeComponent, because the counter exists only from then on.
             counter.ValueChanged += Counter_ValueChanged;
@@ -82,10 +82,10 @@ namespace App
         // • - - - - - - - - - - - - - - Visio/estethics - - - - - - - - - - - - - - - •
         //
 
-        public void SetEnabledState(bool ok)
+        public void SetEnabledState(bool enabled)
         {
 
-            if (ok)
+            if (enabled)
             {
                 enabledIcon.Opacity = 1.0;
                 disabledIcon.Opacity = 0.0;
@@ -115,12 +115,12 @@ namespace App
         // • - - - - - - - - - - - - - - Add/remove - - - - - - - - - - - - - - - •
         //
 
-        public void SetPendingState(bool ok)
+        public void SetPendingState(bool pending)
         {
 
             // Only true changes anything, and false keeps the current look, so leaving this state
             // takes a call to SetEnabledState.
-            if (ok)
+            if (pending)
             {
                 enabledIcon.Opacity = 0.35;   // go dimmed 35%
                 disabledIcon.Opacity = 1.0;

@@ -532,13 +532,13 @@ namespace PokerSpotFree
         }
         private void Btn_LoadConfig(object sender, RoutedEventArgs e)
         {
-            var winAuth = new App.FileSelectWindow();
-            winAuth.Owner = this;
+            var winLoad = new App.FileSelectWindow();
+            winLoad.Owner = this;
 
             // A true result with a null path loads nothing.
-            if (winAuth.ShowDialog() == true && winAuth.GetSelectedFilePath() != null)
+            if (winLoad.ShowDialog() == true && winLoad.GetSelectedFilePath() != null)
             {
-                LoadConfigFromFile(winAuth.GetSelectedFilePath());
+                LoadConfigFromFile(winLoad.GetSelectedFilePath());
             }
         }
 
