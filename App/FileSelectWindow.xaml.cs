@@ -68,7 +68,7 @@ namespace App
             // The list holds names without their extension, so the path is rebuilt by appending
             // the ResourceStrings value to the shown name.
             string fileName = fileList.SelectedItem.ToString() + ResourceStrings.eg(408878469);
-            _configPath = System.IO.Path.Combine(_configsDir, fileName);
+            _configPath = Path.Combine(_configsDir, fileName);
 
             DialogResult = true;
             Close();
@@ -78,7 +78,7 @@ namespace App
         {
             if (fileList.SelectedItem == null)
             {
-                System.Windows.MessageBox.Show(ResourceStrings.eg(408878478));
+                MessageBox.Show(ResourceStrings.eg(408878478));
                 return;
             }
 
@@ -96,13 +96,13 @@ namespace App
                 // the list unchanged.
                 try
                 {
-                    System.IO.File.Delete(full);
+                    File.Delete(full);
                     // Reloading removes the deleted entry and clears the selection.
                     LoadAvailableConfigs();
                 }
                 catch
                 {
-                    System.Windows.MessageBox.Show(ResourceStrings.eg(408878422));
+                    MessageBox.Show(ResourceStrings.eg(408878422));
                 }
             }
         }

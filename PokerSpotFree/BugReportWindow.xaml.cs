@@ -38,7 +38,7 @@ namespace PokerSpotFree
             }
             catch (Exception ex)
             {
-                System.Windows.MessageBox.Show(ex.Message);
+                MessageBox.Show(ex.Message);
                 return;
             }
 

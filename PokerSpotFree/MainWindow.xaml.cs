@@ -76,11 +76,11 @@ namespace PokerSpotFree
             autoApplyTimer.Interval = TimeSpan.FromMilliseconds(autoApplyDelayMs);
             autoApplyTimer.Tick += AutoApplyTimer_Tick;
             Closing += MainWindow_Closing;
-            configsFolder = System.IO.Path.Combine(AppContext.BaseDirectory, "Configs");
+            configsFolder = Path.Combine(AppContext.BaseDirectory, "Configs");
 
-            if (!System.IO.Directory.Exists(configsFolder))
+            if (!Directory.Exists(configsFolder))
             {
-                System.IO.Directory.CreateDirectory(configsFolder);
+                Directory.CreateDirectory(configsFolder);
             }
 
         }
@@ -324,8 +324,8 @@ namespace PokerSpotFree
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PokerSpot.exe");
             if (!File.Exists(exe))
             {
-                System.Windows.MessageBox.Show("PokerSpot.exe introuvable.", "Erreur",
-                    System.Windows.MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show("PokerSpot.exe introuvable.", "Erreur",
+                    MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
 
@@ -380,8 +380,8 @@ namespace PokerSpotFree
                 }
             }
 
-            System.Windows.MessageBox.Show("Default configuration saved successfully.", "Saved",
-                System.Windows.MessageBoxButton.OK, MessageBoxImage.Information);
+            MessageBox.Show("Default configuration saved successfully.", "Saved",
+                MessageBoxButton.OK, MessageBoxImage.Information);
         }
 
         private void btn_exit_Click(object sender, RoutedEventArgs e)
@@ -418,8 +418,8 @@ namespace PokerSpotFree
             try
             {
                 // Created again here in case the folder was removed after startup.
-                if (!System.IO.Directory.Exists(configsFolder))
-                    System.IO.Directory.CreateDirectory(configsFolder);
+                if (!Directory.Exists(configsFolder))
+                    Directory.CreateDirectory(configsFolder);
 
                 var win = new SaveConfigWindow();
                 win.Owner = this;
@@ -432,11 +432,11 @@ namespace PokerSpotFree
                     // "deep.ini".
                     string finalName = userName.EndsWith(".ini", StringComparison.OrdinalIgnoreCase) ? userName : userName + ".ini";
 
-                    string path = System.IO.Path.Combine(configsFolder, finalName);
+                    string path = Path.Combine(configsFolder, finalName);
 
                     // An existing file with the same name is overwritten without asking.
                     WriteConfigIni(path);
-                    System.Windows.MessageBox.Show("Configuration enregistrée.", "OK",
+                    MessageBox.Show("Configuration enregistrée.", "OK",
                         MessageBoxButton.OK, MessageBoxImage.Information);
                 }
             }
@@ -444,7 +444,7 @@ namespace PokerSpotFree
             {
                 // Any failure while creating the folder or writing the file is reported only by
                 // its message.
-                System.Windows.MessageBox.Show(ex.Message);
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -500,7 +500,7 @@ namespace PokerSpotFree
             // Uses the same enumeration order as ApplyScreenAvailability, so the numbers shown
             // match the block titles.
             var screens = ScreenHelper.GetScreens();
-            var windows = new System.Collections.Generic.List<ScreenNumberWindow>();
+            var windows = new List<ScreenNumberWindow>();
 
             int index = 1;
             foreach (var screen in screens)
@@ -519,7 +519,7 @@ namespace PokerSpotFree
 
             // Awaiting keeps the UI responsive; each click opens its own set of windows, and each
             // set is closed three seconds later.
-            await System.Threading.Tasks.Task.Delay(3000);
+            await Task.Delay(3000);
 
             foreach (var w in windows)
                 w.Close();
@@ -553,7 +553,7 @@ namespace PokerSpotFree
                 _stayConnected = false;
                 btn_auth.Content = "Login";
 
-                System.Windows.MessageBox.Show(
+                MessageBox.Show(
                     "Déconnecté.",
                     "Info",
                     MessageBoxButton.OK,
@@ -575,7 +575,7 @@ namespace PokerSpotFree
                 if (string.IsNullOrWhiteSpace(winAuth.GetUserName()) ||
                     string.IsNullOrWhiteSpace(winAuth.GetPassword()))
                 {
-                    System.Windows.MessageBox.Show(
+                    MessageBox.Show(
                         "Email et mot de passe requis.",
                         "Erreur",
                         MessageBoxButton.OK,
@@ -592,7 +592,7 @@ namespace PokerSpotFree
 
                 btn_auth.Content = "Logout";
 
-                System.Windows.MessageBox.Show(
+                MessageBox.Show(
                     "Connecté en tant que " + _currentUserEmail,
                     "OK",
                     MessageBoxButton.OK,
